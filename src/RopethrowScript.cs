@@ -422,6 +422,7 @@ public class ropethrowscript : MonoBehaviour {
 	public void closeclimb(){
 		takeoff = false;
 		gameObject.GetComponent<Rigidbody>().isKinematic=false;
+		gameObject.GetComponent<Rigidbody>().useGravity=true;
 
 		PlayerPrefs.SetInt("player", 1);
 		inair=false;
@@ -494,7 +495,7 @@ public class ropethrowscript : MonoBehaviour {
 							plani.Play("fly");
 
 
-							// Gravity stays off after the zip; nothing here turns it back on.
+							// Gravity stays off until closeclimb.
 							gameObject.GetComponent<Rigidbody>().useGravity=false;
 							nowtravel=true;
 
@@ -512,6 +513,7 @@ public class ropethrowscript : MonoBehaviour {
 						gb.GetComponent<LineRenderer>().endWidth = 0.05f;
 
 						if(centerHit.transform.tag == "Human"){
+							objs = centerHit.transform.gameObject;
 							if(centerHit.transform.GetComponent<AICharacterControl>() != null)
 							{
 								obj = centerHit.transform.GetComponent<AICharacterControl>().playerRoot.position;
@@ -566,7 +568,7 @@ public class ropethrowscript : MonoBehaviour {
 
 
 	public void DisablesRagdoll(bool active){
-		// objs is never set in this class, so it must be assigned before this is called.
+		// objs is the human that RayShoot pulled last.
 		Component[] rigidbodyArray = objs.GetComponentsInChildren(typeof(Rigidbody));
 		Component[] colliderArray = objs.GetComponentsInChildren(typeof(Collider));
 		

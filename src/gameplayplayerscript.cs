@@ -58,7 +58,7 @@ public class gameplayplayerscript : MonoBehaviour {
 		if (ratinglefts >= 0 && PlayerPrefs.GetInt ("tickss") < 3) {
 			ratinglefts -= Time.deltaTime;
 		}
-		// Once below zero this runs every frame until cancels resets the timer. While the prompt
+		// Once below zero this runs every frame until cancels or oks resets the timer. While the prompt
 		// is open, showratings keeps re-activating the same panels each frame.
 		if (ratinglefts < 0) {
 			showratings ();
@@ -145,7 +145,7 @@ public class gameplayplayerscript : MonoBehaviour {
 		PlayerPrefs.SetInt ("dead", 0);
 			// When the player dies while driving, the car is blasted once and the game-over panel
 			// appears 2.51 s later. Clearing the target keeps this block from running again.
-			if (maincam.GetComponent <VehicleCamera> ().enabled) {
+			if (maincam.GetComponent <VehicleCamera> ().enabled && maincam.GetComponent <VehicleCamera> ().target != null) {
 				GameUI.gameuis.panels.vehicleControl.SetActive(false);
 				maincam.GetComponent <VehicleCamera> ().target.GetComponent <polisechasescript> ().carblast ();
 				Invoke ("hhha",2.51f);
@@ -212,6 +212,7 @@ public void hhha ()
 		// A value of 4 is at or above the limit of 3 checked in Update, so the rating prompt is
 		// never shown again.
 		PlayerPrefs.SetInt ("tickss",4);
+		ratinglefts = 300;
 		Application.OpenURL ("https://play.google.com/store/apps/details?id=com.examplestudio.citygame");
 	}
 	public void cancels ()

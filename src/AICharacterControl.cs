@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AICharacterControl : MonoBehaviour {
+
+	public bool die;
+	public Transform playerRoot;
+}

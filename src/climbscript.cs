@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class climbscript : MonoBehaviour {
+
+	public GameObject followclimb;
+}

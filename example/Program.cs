@@ -22,9 +22,9 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit") {
 		if (int.TryParse(w[2], out int i)) PlayerPrefs.SetInt(w[1], i);
 		else PlayerPrefs.SetFloat(w[1], float.Parse(w[2], CultureInfo.InvariantCulture));
 	} else {
-		var call = Engine.scene.SelectMany(g => g.components.OfType<MonoBehaviour>())
+		var call = w.Length > 1 ? default : Engine.scene.SelectMany(g => g.components.OfType<MonoBehaviour>())
 			.Select(b => (b, m: b.GetType().GetMethod(w[0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, Type.EmptyTypes)))
-			.FirstOrDefault(c => c.m != null && w.Length == 1);
+			.FirstOrDefault(c => c.m != null);
 		if (call.m == null) {
 			Console.WriteLine("unknown command: " + line);
 			continue;

@@ -40,7 +40,7 @@ namespace UnityEngine {
 		internal static List<(MonoBehaviour b, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
 		static HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 
-		static List<T> Live<T>() => scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<T>()).ToList();
+		internal static List<T> Live<T>() => scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<T>()).ToList();
 
 		public static void Press(KeyCode key) => pressed.Add(key);
 

@@ -35,8 +35,7 @@ namespace UnityEngine {
 	}
 
 	public static class Physics {
-		internal static IEnumerable<Collider> Colliders() =>
-			Engine.scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+		internal static List<Collider> Colliders() => Engine.Live<Collider>().Where(c => c.enabled).ToList();
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) =>
 			Raycast(origin, direction, out hitInfo, float.PositiveInfinity);
@@ -75,7 +74,7 @@ namespace UnityEngine {
 		// Host part: moves the bodies, then tells both sides of each contact that has begun.
 		internal static void Step() {
 			var all = Colliders();
-			foreach (var rb in Engine.scene.Where(g => g.activeSelf).Select(g => g.GetComponent<Rigidbody>()).Where(rb => rb != null && !rb.isKinematic).ToList()) {
+			foreach (var rb in Engine.Live<Rigidbody>().Where(rb => !rb.isKinematic)) {
 				if (rb.useGravity) rb.velocity += Vector3.down * (9.81f * Time.deltaTime);
 				var c = rb.GetComponent<Collider>();
 				float bottom = rb.transform.position.y - (c?.size.y ?? 0) / 2;

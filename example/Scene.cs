@@ -8,8 +8,8 @@ using UnityEngine.UI;
 /// </summary>
 public class Scene {
 
-	public GameObject player, cam, gb, rope, partic, tutorialsi, thirdplayer, maincam, climbhero;
-	public GameObject building, light, traffic, human, car, police, officer, ads;
+	public GameObject player, cam, gb, tutorialsi, thirdplayer, maincam, climbhero;
+	public GameObject building, light, traffic, human, car, police, officer;
 	public GameObject[] flayers;
 	public ropethrowscript rts;
 	public PlayerBehaviour pbb;
@@ -88,12 +88,12 @@ public class Scene {
 		gb = Make("hand", 0.4f, 1, 0, player);
 		gb.AddComponent<LineRenderer>().enabled = false;
 		rts.gb = gb;
-		rts.rope = rope = Make("rope", 0.4f, 1, 0, player, false);
+		rts.rope = Make("rope", 0.4f, 1, 0, player, false);
 		rts.neck = Make("neck", 0, 1.2f, 0, player);
 		rts.leg = Make("leg", 0, -0.2f, 0.2f, player).AddComponent<superkickscript>();
 		rts.foot = Make("foot", 0, -0.4f, 0.2f, player).AddComponent<superkickscript>();
-		rts.partic = partic = Make("dust", 0, -0.5f, 0, player, false);
-		partic.AddComponent<ParticleSystem>();
+		rts.partic = Make("dust", 0, -0.5f, 0, player, false);
+		rts.partic.AddComponent<ParticleSystem>();
 		rts.tutorialsi = tutorialsi = Make("tutorial", 0, 0, 0);
 		rts.flayers = flayers = new[] { Make("flare1", -0.5f, 0, 0, player, false), Make("flare2", 0.5f, 0, 0, player, false) };
 		foreach (var f in flayers) f.AddComponent<Animator>();
@@ -119,7 +119,7 @@ public class Scene {
 		game.gameends = Make("gameover", 0, 0, 0, null, false);
 		game.loadings = Make("loading", 0, 0, 0, null, false);
 		game.moneysprite = Make("moneyoffer", 0, 0, 0, null, false);
-		game.ads = ads = Make("ads", 0, 0, 0, null, false);
+		game.ads = Make("ads", 0, 0, 0, null, false);
 		game.health = Make("health", 0, 0, 0).AddComponent<Image>();
 		game.crime = Make("crime", 0, 0, 0).AddComponent<Image>();
 		game.ratingss = Make("rating", 0, 0, 0, null, false);

@@ -69,7 +69,7 @@ namespace UnityEngine {
 		}
 
 		public static void Run(float seconds) {
-			for (int i = (int)MathF.Round(seconds * 60); i > 0; i--) Frame();
+			for (int i = (int)MathF.Round(seconds / Time.deltaTime); i > 0; i--) Frame();
 		}
 
 		public static void Quit() {

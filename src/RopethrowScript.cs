@@ -272,8 +272,8 @@ public class ropethrowscript : MonoBehaviour {
 			Invoke("sides",2f);
 		}
 		if(justgo){
-			// superrays keeps the last kick hit. Its object must still exist for the 2.2 s that
-			// justgo stays true, or transform access throws.
+			// superrays keeps the last kick that hit a target. Its object must still exist for the
+			// 2.2 s that justgo stays true, or transform access throws.
 			if(superrays.transform.tag != "Human"){
 				if(superrays.transform.tag == "light"){
 					superrays.transform.GetComponent<Rigidbody>().isKinematic=false;
@@ -319,11 +319,12 @@ public class ropethrowscript : MonoBehaviour {
 
 		if(CFInput.GetKeyDown(KeyCode.K)){
 			plani.Play("kick");
-			superhit = Physics.Raycast(leg.transform.position, pbb.cam.forward, out superrays, 5f);
+			superhit = Physics.Raycast(leg.transform.position, pbb.cam.forward, out checkhit, 5f);
 
 			// Untagged rigidbodies are ignored. Crime rate grows in 0.05 steps and stops once it
 			// reaches 1, so it can end slightly above 1.
-			if(superhit && superrays.transform.GetComponent<Rigidbody>() != null && superrays.transform.tag  != "Untagged"){
+			if(superhit && checkhit.transform.GetComponent<Rigidbody>() != null && checkhit.transform.tag  != "Untagged"){
+				superrays = checkhit;
 
 				if(PlayerPrefs.GetFloat("crimerate")<1){	
 					PlayerPrefs.SetFloat("crimerate", PlayerPrefs.GetFloat("crimerate")+0.05f);

@@ -58,9 +58,9 @@ public class gameplayplayerscript : MonoBehaviour {
 		if (ratinglefts >= 0 && PlayerPrefs.GetInt ("tickss") < 3) {
 			ratinglefts -= Time.deltaTime;
 		}
-		// Once below zero this runs every frame until cancels or oks resets the timer. While the prompt
-		// is open, showratings keeps re-activating the same panels each frame.
-		if (ratinglefts < 0) {
+		// Once below zero the prompt shows with one of its two panels, until cancels or oks resets
+		// the timer.
+		if (ratinglefts < 0 && !ratingss.activeSelf) {
 			showratings ();
 		}
 		crime.fillAmount = PlayerPrefs.GetFloat ("crimerate");
@@ -202,8 +202,10 @@ public void hhha ()
 		int a = Random.Range (0, 2);
 		if (a == 0) {
 			ones.SetActive (true);
+			twos.SetActive (false);
 		} else {
 			twos.SetActive (true);
+			ones.SetActive (false);
 		}
 	}
 	public void oks ()

@@ -119,7 +119,12 @@ public class RopeTests {
 			Engine.Press(KeyCode.K);
 			Engine.Frame();
 			Assert.Equal(crime + 0.05f, PlayerPrefs.GetFloat("crimerate"), 4);
-			Engine.Run(2.3f);
+			Engine.Run(0.5f);
+			// A second kick, up at nothing, leaves the first one's push going.
+			s.cam.transform.Rotate(-90, 0, 0);
+			Engine.Press(KeyCode.K);
+			Engine.Run(1.8f);
+			s.cam.transform.Rotate(90, 0, 0);
 			Assert.Equal(money + pay, PlayerPrefs.GetInt("moneytext"));
 			Assert.Equal(pay + " $", GameUI.gameuis.moneyanim.text);
 			Assert.True(Vector3.Distance(start, target.transform.position) > 10);

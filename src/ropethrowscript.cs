@@ -42,7 +42,7 @@ public class ropethrowscript : MonoBehaviour {
 
 	public int length;
 
-	private float jrlt;
+	private float hitDistance;
 
 	public bool nowtravel;
 
@@ -65,7 +65,7 @@ public class ropethrowscript : MonoBehaviour {
 
 	public AudioSource ropeaudio;
 
-	private int imo;
+	private int kickPaid;
 
 	public GameObject[] flayers;
 
@@ -104,7 +104,7 @@ public class ropethrowscript : MonoBehaviour {
 	private RaycastHit hit;
 	private RaycastHit centerHit;
 	private RaycastHit checkhit;
-	private GameObject objs;
+	private GameObject pulledHuman;
 	public bool ropeskey;
 	public bool kicks;
 	void Update () {
@@ -278,9 +278,9 @@ public class ropethrowscript : MonoBehaviour {
 				if(superrays.transform.tag == "light"){
 					superrays.transform.GetComponent<Rigidbody>().isKinematic=false;
 				}
-				// imo limits the cash reward to once per kick until jussgo clears it.
-				if(imo==0){
-					imo=1;
+				// kickPaid limits the cash reward to once per kick until jussgo clears it.
+				if(kickPaid==0){
+					kickPaid=1;
 					GameUI.gameuis.moneyanim.text = "59 $";
 					GameUI.gameuis.moneyanim.GetComponent<Animator>().Play("moneyanim");
 					PlayerPrefs.SetInt("moneytext", PlayerPrefs.GetInt("moneytext") + 59);
@@ -300,8 +300,8 @@ public class ropethrowscript : MonoBehaviour {
 				// on each axis per frame.
 				superrays.transform.Rotate(superrays.transform.rotation.x + 10, superrays.transform.rotation.y + 10, superrays.transform.rotation.z + 10);
 			}else{
-				if(imo==0){
-					imo=1;
+				if(kickPaid==0){
+					kickPaid=1;
 					GameUI.gameuis.moneyanim.text = "79 $";
 					GameUI.gameuis.moneyanim.GetComponent<Animator>().Play("moneyanim");
 					PlayerPrefs.SetInt("moneytext", PlayerPrefs.GetInt("moneytext") + 79);
@@ -448,8 +448,7 @@ public class ropethrowscript : MonoBehaviour {
 				_recoil *= x;
 
 
-			bool ifhit = Physics.Raycast(pbb.cam.position, pbb.cam.forward + _recoil, out centerHit);
-			if (ifhit)
+			if (Physics.Raycast(pbb.cam.position, pbb.cam.forward + _recoil, out centerHit))
 			{
 				
 				pbb.not=false;
@@ -464,10 +463,10 @@ public class ropethrowscript : MonoBehaviour {
 					return;
 				}
 				
-				jrlt = Vector3.Distance(transform.position, centerHit.point);
+				hitDistance = Vector3.Distance(transform.position, centerHit.point);
 
 				// The rope reaches only 105 units from the player.
-				if(jrlt < 105){
+				if(hitDistance < 105){
 
 					if (centerHit.transform.GetComponent<Rigidbody>() == null) {
 
@@ -514,7 +513,7 @@ public class ropethrowscript : MonoBehaviour {
 						gb.GetComponent<LineRenderer>().endWidth = 0.05f;
 
 						if(centerHit.transform.tag == "Human"){
-							objs = centerHit.transform.gameObject;
+							pulledHuman = centerHit.transform.gameObject;
 							if(centerHit.transform.GetComponent<AICharacterControl>() != null)
 							{
 								obj = centerHit.transform.GetComponent<AICharacterControl>().playerRoot.position;
@@ -554,7 +553,7 @@ public class ropethrowscript : MonoBehaviour {
 			rope.transform.localScale = Vector3.Lerp(rope.transform.localScale, new Vector3(8, 28, 8), 1.5f);
 	}
 	public void jussgo(){
-		imo=0;
+		kickPaid=0;
 		justgo=false;
 	}
 	public void lookfal(){
@@ -569,9 +568,8 @@ public class ropethrowscript : MonoBehaviour {
 
 
 	public void DisablesRagdoll(bool active){
-		// objs is the human that RayShoot pulled last.
-		Component[] rigidbodyArray = objs.GetComponentsInChildren(typeof(Rigidbody));
-		Component[] colliderArray = objs.GetComponentsInChildren(typeof(Collider));
+		Component[] rigidbodyArray = pulledHuman.GetComponentsInChildren(typeof(Rigidbody));
+		Component[] colliderArray = pulledHuman.GetComponentsInChildren(typeof(Collider));
 		
 		foreach (Rigidbody rb in rigidbodyArray) {
 			rb.isKinematic = (!active);

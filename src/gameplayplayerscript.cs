@@ -64,7 +64,7 @@ public class gameplayplayerscript : MonoBehaviour {
 			showratings ();
 		}
 		crime.fillAmount = PlayerPrefs.GetFloat ("crimerate");
-		health.fillAmount = (player.GetComponent <PlayerBehaviour> ().life) / 100f;
+		health.fillAmount = player.GetComponent <PlayerBehaviour> ().life / 100f;
 		// Mode switching runs only while the player is alive. The death branch below handles the
 		// other frames.
 		if (PlayerPrefs.GetInt ("dead") != 1 && !cfafterdeath.activeSelf) {
@@ -126,7 +126,7 @@ public class gameplayplayerscript : MonoBehaviour {
 					climbhero.GetComponent <climbscript> ().followclimb.SetActive (true);
 				
 					player.transform.position = climbhero.transform.position;
-					(player.GetComponent <ropethrowscript> ().plani).transform.rotation = climbhero.transform.rotation;
+					player.GetComponent <ropethrowscript> ().plani.transform.rotation = climbhero.transform.rotation;
 				}
 	
 		} else {
@@ -199,8 +199,7 @@ public void hhha ()
 	public void showratings ()
 	{
 		ratingss.SetActive (true);
-		int a = Random.Range (0, 2);
-		if (a == 0) {
+		if (Random.Range (0, 2) == 0) {
 			ones.SetActive (true);
 			twos.SetActive (false);
 		} else {

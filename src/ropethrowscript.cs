@@ -572,11 +572,11 @@ public class ropethrowscript : MonoBehaviour {
 		Component[] colliderArray = pulledHuman.GetComponentsInChildren(typeof(Collider));
 		
 		foreach (Rigidbody rb in rigidbodyArray) {
-			rb.isKinematic = (!active);
+			rb.isKinematic = !active;
 		}
 	
 		foreach (Collider bc in colliderArray) {
-			bc.enabled = (active);
+			bc.enabled = active;
 		}
 	}
 

@@ -15,7 +15,7 @@ public class streetlightscript : MonoBehaviour {
 	/// Hit by a vehicle, the light becomes physical and gets a small push 0.1 s later.
 	/// </summary>
 	void OnCollisionEnter(Collision col){
-		if(col.gameObject.tag ==("Vehicle")){
+		if(col.gameObject.tag == "Vehicle"){
 			gameObject.GetComponent<Rigidbody>().isKinematic = false;
 			Invoke("haij", 0.1f);
 		}
